@@ -23,7 +23,7 @@ public class _game : MonoBehaviour {
 	private int memoryProgress;
 	private Track Road;
 	
-	private float nextCar,nextIncSpeed,next100;
+	private float nextCar = 2,nextIncSpeed = 5,next100 = 100;
 	private TheMemory Memory = new TheMemory();
 	
 	Texture2D[] txtrNumber;
@@ -186,7 +186,7 @@ public class _game : MonoBehaviour {
         }
 		if (Input.GetKeyUp(KeyCode.Escape))//выход в меню\пауза
         {
-			gameMode = egGameMode.egPause;
+			if(gameMode == egGameMode.egGame)Pause();
         }
 		// Held mouse or touch on a "button" object steers; Left and Right ignore repeats while a
 		// slide is in progress.

@@ -51,7 +51,7 @@ public class GameTests {
 		Begin();
 		Assert.EndsWith("sound: music click", Do("click 400 170"));
 		string shown = Do("wait 2.1");
-		Assert.StartsWith("screen: [Menu] Max_Progress 0 Progress 2 1 Speed 1 1\n", shown);
+		Assert.StartsWith("screen: [Menu] Max_Progress 0 Progress 2 1 Speed 1 0\n", shown);
 		Assert.Contains("cars -6,", shown);
 	}
 
@@ -82,7 +82,9 @@ public class GameTests {
 		Assert.StartsWith(Menu + "Max_Progress 0 Progress 1 0 ", Do("wait 1"));
 		Assert.EndsWith("sound: music click", Do("click 50 20"));
 		Assert.StartsWith("screen: [Menu] Max_Progress 0 Progress 2 0 ", Do("wait 1"));
-		Assert.StartsWith(Menu + "Max_Progress 0 Progress 2 1 ", Do("key Escape"));
+		string escaped = Do("key Escape");
+		Assert.StartsWith(Menu + "Max_Progress 0 Progress 2 1 ", escaped);
+		Assert.DoesNotContain("music", escaped);
 		Assert.StartsWith(Menu + "Max_Progress 0 Progress 2 1 ", Do("wait 1"));
 	}
 
@@ -109,6 +111,7 @@ public class GameTests {
 		Do("click 400 170", "key LeftArrow", "wait 0.1");
 		GameScript<Track>().AddCar(-1);
 		Assert.EndsWith("sound: crash", Do("wait 3"));
+		Do("key Escape");
 		string shown = Do("click 400 170");
 		Assert.EndsWith("Progress 0 Speed 1 0\nroad: player 0, cars\nsound: music click", shown);
 	}
