@@ -15,7 +15,7 @@ public class Track : MonoBehaviour {
 		glData = GetComponent<GlobalData>();
 		// Five pooled cars limit how many oncoming cars can be on screen at once.
 		ListCar = new Car[5];
-		for(int i=0; i<5; i++){
+		for(int i=0; i<ListCar.Length; i++){
 			ListCar[i] = glData.CreateCar();
 			position = ListCar[i].transform.position;
 			position.z = -10;//прячем далеко за экран
@@ -80,7 +80,7 @@ public class Track : MonoBehaviour {
 	}
 	//прячем машинки далеко за границы экрана
 	public void ClearCar(){
-		for(int i=0; i<5; i++){
+		for(int i=0; i<ListCar.Length; i++){
 			position = ListCar[i].transform.position;
 			position.z = -10;
 			ListCar[i].transform.position = position;

@@ -54,7 +54,7 @@ public class _game : MonoBehaviour {
 		txtrProgres = Resources.Load("textures/Progress") as Texture2D;
 		txtrMaxProgres = Resources.Load("textures/Max_Progress") as Texture2D;
 		txtrNumber = new Texture2D[10];
-		for(int i=0; i<10; i++){
+		for(int i=0; i<txtrNumber.Length; i++){
 			txtrNumber[i] = Resources.Load("textures/"+i) as Texture2D;
 		}
 //last
