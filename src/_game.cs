@@ -28,8 +28,8 @@ public class _game : MonoBehaviour {
 	
 	Texture2D[] txtrNumber;
 	Texture2D txtrExit;
+	Texture2D txtrMenu;
 	Texture2D txtrStart;
-	Texture2D txtrPlay;
 	Texture2D txtrSpeed;
 	Texture2D txtrProgres;
 	Texture2D txtrMaxProgres;
@@ -48,8 +48,8 @@ public class _game : MonoBehaviour {
 		audio = Camera.mainCamera.GetComponent<audioControl>();
 //textures
 		txtrExit = Resources.Load("textures/Exit") as Texture2D;
-		txtrStart = Resources.Load("textures/Menu") as Texture2D;
-		txtrPlay = Resources.Load("textures/Start") as Texture2D;
+		txtrMenu = Resources.Load("textures/Menu") as Texture2D;
+		txtrStart = Resources.Load("textures/Start") as Texture2D;
 		txtrSpeed = Resources.Load("textures/Speed") as Texture2D;
 		txtrProgres = Resources.Load("textures/Progress") as Texture2D;
 		txtrMaxProgres = Resources.Load("textures/Max_Progress") as Texture2D;
@@ -116,7 +116,7 @@ public class _game : MonoBehaviour {
 	}
     void OnGUI() {
 		if(gameMode == egGameMode.egPause || gameMode == egGameMode.egGameOver){//при паузе и оконьании игры - кнопка качала
-			if(GUI.Button(new Rect(Screen.width/2-100, Screen.height/3-70, 200,80), txtrPlay, GUIStyle.none)){		
+			if(GUI.Button(new Rect(Screen.width/2-100, Screen.height/3-70, 200,80), txtrStart, GUIStyle.none)){		
 				OnClick();
 				// Restart from game over resets the state first; ReInit sets pause, so Play must
 				// follow it.
@@ -131,7 +131,7 @@ public class _game : MonoBehaviour {
 				Application.Quit();
 			}
 		}
-		if(GUI.Button(new Rect(3,3,100,40), txtrStart, GUIStyle.none))//кнопки паузы и включить - выкл
+		if(GUI.Button(new Rect(3,3,100,40), txtrMenu, GUIStyle.none))//кнопки паузы и включить - выкл
 		{
 			OnClick();
 			if(gameMode == egGameMode.egPause)Play();
